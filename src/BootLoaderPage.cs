@@ -498,7 +498,7 @@ namespace TelsaRia
                     if (string.IsNullOrEmpty(this.txBoxFirmwareFilePath.Text)) return;
 
                     byte[] fileBytes = File.ReadAllBytes(this.txBoxFirmwareFilePath.Text);
-                    string str = Class.TalveRa.ByteToHex(fileBytes);           
+                    string str = SerialPortProtocol.ByteToHex(fileBytes);           
 
                     if (string.IsNullOrEmpty(this.comBoxComPort.Text)) return;
                     if (string.IsNullOrEmpty(this.comBoxBaudRate.Text)) return;

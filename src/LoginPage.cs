@@ -21,6 +21,7 @@ namespace TelsaRia
         private void FrmInstallMain_Load(object sender, EventArgs e)
         {
             serialPortProtocol.isDebug = false;
+            serialPortProtocol.OnErrorSerialPort += SerialPortProtocol_OnErrorSerialPort;
             // With auto_change_model false, the interface radio buttons stay hidden, change_model
             // always returns false, and the logo opens ChangeModel instead of the log reader.
             serialPortProtocol.auto_change_model = false;
