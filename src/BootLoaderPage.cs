@@ -503,7 +503,9 @@ namespace TelsaRia
                     if (string.IsNullOrEmpty(this.comBoxComPort.Text)) return;
                     if (string.IsNullOrEmpty(this.comBoxBaudRate.Text)) return;
                     // The baud list is a DropDownList of numbers, so the parse sees only listed
-                    // values.
+                    // values. The worker closes the port on every pass in Stop, so it is moved to
+                    // the idle Successfully state while the checks below use the port.
+                    bootLoader.WriteStatus = BootLoader.Status.Successfully;
                     serialPortProtocol.Open(this.comBoxComPort.Text, int.Parse(this.comBoxBaudRate.Text));
                     string fileName = Path.GetFileName(this.txBoxFirmwareFilePath.Text);
                     if (serialPortProtocol.IsOpen)
