@@ -60,7 +60,8 @@ namespace TelsaRia.Tests
 
         public void Dispose()
         {
-            foreach (Process process in processes)
+            // The stand-in first: it fails once socat has gone.
+            foreach (Process process in Enumerable.Reverse(processes))
             {
                 process.Kill();
                 process.WaitForExit();
