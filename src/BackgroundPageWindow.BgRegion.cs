@@ -37,10 +37,6 @@ namespace TelsaRia
             int i = 5;
             if (!this.IsOnResize)
                 i = 0;
-            if (m.Msg == 515)
-            {
-                this.BtnMinimizeMaximizeClose[1].PerformClick();
-            }
             // For this message, the cursor position maps to an edge or corner code, so the borders
             // act as resize handles.
             if (m.Msg == 0x84)

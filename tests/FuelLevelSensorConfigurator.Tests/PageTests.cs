@@ -45,8 +45,11 @@ namespace TelsaRia.Tests
                 buttons[1].PerformClick();
                 Assert.Equal(Screen.GetWorkingArea(page).Size, page.Size);
                 Assert.Equal(page.Width, buttons[2].Right);
-                // A left double-click in the title strip restores; a mouse-down starts a drag.
-                Ui.Call(page, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 100, 10, 0));
+                // A left double-click in the title strip restores, as the window gets it: a
+                // button-down of a double-click, then a button-up. A mouse-down starts a drag.
+                IntPtr point = (IntPtr)((10 << 16) | 100);
+                Ui.Call(page, "WndProc", Message.Create(page.Handle, 0x203, (IntPtr)1, point));
+                Ui.Call(page, "WndProc", Message.Create(page.Handle, 0x202, IntPtr.Zero, point));
                 Assert.Equal(firstSize, page.Size);
                 Ui.Call(page, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 10, 0));
 
