@@ -44,8 +44,8 @@ namespace TelsaRia
                 #region
                 //判断鼠标位置,使之具有窗体可拉伸功能
                 //从lParam参数中取得鼠标坐标.
-                int x = (int)(m.LParam.ToInt64() & 0xFFFF);
-                int y = (int)((m.LParam.ToInt64() & 0xFFFF0000) >> 16);
+                int x = (short)(m.LParam.ToInt64() & 0xFFFF);
+                int y = (short)((m.LParam.ToInt64() & 0xFFFF0000) >> 16);
                 //将屏幕绝对位置坐标转换为相对于客户区的坐标
                 Point point = PointToClient(new Point(x, y));
                 Size formSize = this.ClientSize;
@@ -107,8 +107,9 @@ namespace TelsaRia
 
         private void FrmBg_MouseDown(object sender, MouseEventArgs e)
         {
-            // A form at (0,0) is not recorded as the restore point, because maximizing places it
-            // there. The point updates only when neither coordinate is 0.
+            // A form with a 0 coordinate is not recorded as the restore point, because maximizing
+            // places it at its working area's origin, which usually has one. The point updates
+            // only when neither coordinate is 0.
             if (this.Location.X != 0 && this.Location.Y != 0)
                 normalPoint = this.Location;
 

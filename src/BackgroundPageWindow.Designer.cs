@@ -17,6 +17,13 @@ namespace TelsaRia
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                titleMiddleBrush.Dispose();
+                borderLeft.Dispose();
+                borderRight.Dispose();
+                borderBottom.Dispose();
+            }
             base.Dispose(disposing);
         }
         #region Windows Form Designer generated code

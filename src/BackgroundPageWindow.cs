@@ -110,8 +110,13 @@ namespace TelsaRia
             g.FillRectangle(borderBottom, 0, this.Height - Properties.Resources.BorderBottom.Height, this.Width, Properties.Resources.BorderBottom.Height);
             g.FillRectangle(borderLeft, 0, 0, Properties.Resources.BorderLeft.Width, this.Height);
             g.DrawImage(Properties.Resources.TitleIcon, 8, 7, Properties.Resources.TitleIcon.Width, Properties.Resources.TitleIcon.Height);
-            g.DrawString("", new Font("Arial", 9, FontStyle.Bold), new SolidBrush(Color.FromArgb(204, 204, 204)), 25, 4);
-            g.DrawString(this.Text, new Font("Arial", 9, FontStyle.Bold), new SolidBrush(Color.FromArgb(204, 204, 204)), 30, 7);
+            using (Font font = new Font("Arial", 9, FontStyle.Bold))
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(204, 204, 204)))
+            {
+                g.DrawString("", font, brush, 25, 4);
+                g.DrawString(this.Text, font, brush, 30, 7);
+            }
+            base.OnPaint(e);
         }
 
         private void AddControlToWindows()
@@ -217,7 +222,7 @@ namespace TelsaRia
             else
             {
                 this.Size = new Size(ca.Width, ca.Height);
-                this.Location = new Point(0, 0);
+                this.Location = ca.Location;
                 BtnMinimizeMaximizeClose[1].SetBmp(Properties.Resources.MaximizeRs,
                     Properties.Resources.MaximizeRsHover,
                     Properties.Resources.MaximizeRsOnclick,

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Ports;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BootLoader = TelsaRia.Class.TalveRa.FuelLevelSensor.BootLoader;
@@ -103,10 +104,10 @@ namespace TelsaRia
                             // delayCount counts loop passes, not milliseconds. With the 10 ms and
                             // 1 ms sleeps, 150 failed passes take at least about 150 × 11 ms ≈
                             // 1.65 s, plus the time of each handshake call. Then the reset command
-                            // is sent again.
+                            // is sent again, unless Stop was pressed meanwhile.
                             if (delayCount > 150)
                             {
-                                bootLoader.WriteStatus = BootLoader.Status.Restart;
+                                bootLoader.WriteStatus = serialPortProtocol.stopHandshake ? BootLoader.Status.Stop : BootLoader.Status.Restart;
                             }
                             else
                             {
@@ -128,7 +129,7 @@ namespace TelsaRia
                             //在150内如果没有收到握手回复, 则重置//重新开始更新 
                             if (delayCount > 150)
                             {
-                                bootLoader.WriteStatus = BootLoader.Status.Restart;
+                                bootLoader.WriteStatus = serialPortProtocol.stopHandshake ? BootLoader.Status.Stop : BootLoader.Status.Restart;
                             }
                             else
                             {
@@ -171,9 +172,10 @@ namespace TelsaRia
                     case BootLoader.Status.Wait55Ok:
                         {
                             // Drops any bytes still buffered from the handshake before the first
-                            // block is sent, then waits 100 ms.
+                            // block is sent, then waits 100 ms. A Stop pressed during the handshake
+                            // (stopHandshake) is kept.
                             serialPortProtocol.ClearAllBufferSerialPortData();
-                            bootLoader.WriteStatus = BootLoader.Status.StartUpdate;
+                            bootLoader.WriteStatus = serialPortProtocol.stopHandshake ? BootLoader.Status.Stop : BootLoader.Status.StartUpdate;
                             Thread.Sleep(100);
                         }
                         break;//握手成功
@@ -181,7 +183,7 @@ namespace TelsaRia
                     case BootLoader.Status.WaitA7Ok:
                         {
                             serialPortProtocol.ClearAllBufferSerialPortData();
-                            bootLoader.WriteStatus = BootLoader.Status.StartUpdate;
+                            bootLoader.WriteStatus = serialPortProtocol.stopHandshake ? BootLoader.Status.Stop : BootLoader.Status.StartUpdate;
                             Thread.Sleep(100);
                         }
                         break;//握手
@@ -189,7 +191,7 @@ namespace TelsaRia
                     case BootLoader.Status.WaitA9Ok:
                         {
                             serialPortProtocol.ClearAllBufferSerialPortData();
-                            bootLoader.WriteStatus = BootLoader.Status.StartUpdate;
+                            bootLoader.WriteStatus = serialPortProtocol.stopHandshake ? BootLoader.Status.Stop : BootLoader.Status.StartUpdate;
                             Thread.Sleep(100);
                         }
                         break;//握手
@@ -350,13 +352,14 @@ namespace TelsaRia
             GroupBox box = (GroupBox)sender;
             System.Drawing.Graphics g = e.Graphics;
             System.Drawing.Pen p = new System.Drawing.Pen(System.Drawing.Color.Gray, 1);
-            g.DrawLine(p, 0, 5, 0, e.ClipRectangle.Height - 2);
+            g.DrawLine(p, 0, 5, 0, box.Height - 2);
             g.DrawLine(p, 0, 5, 5, 5);
             // The top edge starts at x = 115, which leaves a gap for the caption text. All edges
             // are drawn at offset 5, below the caption's midline.
-            g.DrawLine(p, 115, 5, e.ClipRectangle.Width - 2, 5);
-            g.DrawLine(p, e.ClipRectangle.Width - 2, 5, e.ClipRectangle.Width - 2, e.ClipRectangle.Height - 2);
-            g.DrawLine(p, e.ClipRectangle.Width - 2, e.ClipRectangle.Height - 2, 0, e.ClipRectangle.Height - 2);
+            g.DrawLine(p, 115, 5, box.Width - 2, 5);
+            g.DrawLine(p, box.Width - 2, 5, box.Width - 2, box.Height - 2);
+            g.DrawLine(p, box.Width - 2, box.Height - 2, 0, box.Height - 2);
+            p.Dispose();
         }
 
         private void btnBrowserFile_Click(object sender, EventArgs e)
@@ -440,7 +443,7 @@ namespace TelsaRia
                 // 关闭串口通讯
                 serialPortProtocol.Close();
 
-                foreach (Form item in System.Windows.Forms.Application.OpenForms)
+                foreach (Form item in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (item.Name != this.Name)
                     {
@@ -456,7 +459,7 @@ namespace TelsaRia
                 Properties.Settings.Default.Save();
                 if (LoginPageIsOpen)
                 {
-                    foreach (Form item in System.Windows.Forms.Application.OpenForms)
+                    foreach (Form item in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
                     {
                         if (item.Name == "LoginPage")
                         {
@@ -571,6 +574,7 @@ namespace TelsaRia
                                     this.serialPortProtocol.Close();
                                     MessageBox.Show("Please connect the sensor to the portable configurator");
                                 }
+                                return;
                             }
                         }
 

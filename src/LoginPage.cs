@@ -108,9 +108,10 @@ namespace TelsaRia
                         {
                             case Setup.Status.Login:
                                 SerialPortProtocol.ReceiveMessageData receive = serialPortProtocol.Read_working_mode();
-                                // The mode byte is used only when the CRC8 check passes and the
-                                // reply code is 0xa1. Any other reply goes to the timeout check.
-                                if (receive.CRC8IsError() == false && receive.Code() == 0xa1)
+                                // The mode byte is used only before the deadline, when the CRC8
+                                // check passes and the reply code is 0xa1. Any other reply, and any
+                                // reply past the deadline, goes to the timeout check.
+                                if (setup.IsTimeOut() == false && receive.CRC8IsError() == false && receive.Code() == 0xa1)
                                 {
                                     // "00" means RS232 and "01" means RS485. Any other value keeps
                                     // the mode from the previous pass.
@@ -168,13 +169,13 @@ namespace TelsaRia
                                                 // to the other interface and given 2.5 s before the
                                                 // next read. With it off, as set at load, nothing is
                                                 // sent and the loop retries after 5 ms.
-                                                if (change_model(currentMode)) Thread.Sleep(2500);
+                                                if (change_model(ref currentMode)) Thread.Sleep(2500);
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        if (change_model(currentMode)) Thread.Sleep(2500);
+                                        if (change_model(ref currentMode)) Thread.Sleep(2500);
                                     }
                                 }
                                 else
@@ -200,7 +201,7 @@ namespace TelsaRia
                                     }
                                     else
                                     {
-                                        if (change_model(currentMode)) Thread.Sleep(2500);
+                                        if (change_model(ref currentMode)) Thread.Sleep(2500);
                                     }
                                 }
                                 break;
@@ -214,7 +215,7 @@ namespace TelsaRia
                 Thread.Sleep(5);
             }
         }
-        private bool change_model(TelsaRia.Class.TalveRa.FuelLevelSensor.PortableConfigurator.CurrentMode currentMode)
+        private bool change_model(ref TelsaRia.Class.TalveRa.FuelLevelSensor.PortableConfigurator.CurrentMode currentMode)
         {         
             if (serialPortProtocol.auto_change_model)
             {

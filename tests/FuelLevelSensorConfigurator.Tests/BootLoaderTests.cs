@@ -26,12 +26,16 @@ namespace TelsaRia.Tests
         }
 
         /// <summary>
-        /// The boot loader page with the file chosen, as "Browser ..." leaves it.
+        /// The boot loader page (a new one unless given) with the file chosen, as "Browser ..."
+        /// leaves it.
         /// </summary>
-        static BootLoaderPage ShowWithFile(string file)
+        static BootLoaderPage ShowWithFile(string file, BootLoaderPage page = null)
         {
-            BootLoaderPage page = new BootLoaderPage(false);
-            page.Show();
+            if (page == null)
+            {
+                page = new BootLoaderPage(false);
+                page.Show();
+            }
             Ui.Field<ComboBox>(page, "comBoxComPort").SelectedItem = TestLine.Port;
             Ui.Field<TextBox>(page, "txBoxFirmwareFilePath").Text = file;
             BootLoader bootLoader = new BootLoader();
@@ -82,6 +86,31 @@ namespace TelsaRia.Tests
                     Assert.True(btnProgram.Enabled);
                     Assert.Equal("Program", btnProgram.Text);
                     Assert.Equal(3, File.ReadAllLines(blocks).Length);
+                });
+        }
+
+        [Fact]
+        public void WithNoReplyProgramOnlyWarnsAndClosingThePageBringsBackTheLogin()
+        {
+            using (TestLine line = new TestLine(false))
+                Ui.Run(messages =>
+                {
+                    LoginPage login = Ui.ShowLoginPage();
+                    Ui.Field<Button>(login, "btnBootLoader").PerformClick();
+                    Assert.False(login.Visible);
+                    BootLoaderPage page = ShowWithFile(FirmwareFile(line.Folder, "FLS_C051_V2.2.enc"), Application.OpenForms.OfType<BootLoaderPage>().Single());
+                    Button btnProgram = Ui.Field<Button>(page, "btnProgram");
+                    btnProgram.PerformClick();
+                    Assert.Equal("Please connect the sensor to the portable configurator", messages.Single());
+                    Assert.Equal("Program", btnProgram.Text);
+                    Assert.True(Ui.Field<Button>(page, "btnBrowserFile").Enabled);
+
+                    // Another form open beside the page is closed with it.
+                    Form other = new Form();
+                    other.Show();
+                    page.Close();
+                    Ui.Wait(() => login.Visible);
+                    Assert.True(other.IsDisposed);
                 });
         }
 

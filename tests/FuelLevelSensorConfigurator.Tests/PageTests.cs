@@ -42,8 +42,12 @@ namespace TelsaRia.Tests
                 page.Show();
                 Size firstSize = page.Size;
                 ComponentButton[] buttons = page.BtnMinimizeMaximizeClose;
+                // With a panel along the top of the screen, maximize fills the working area below it.
+                Screen screen = Screen.FromControl(page);
+                Rectangle screenArea = screen.WorkingArea;
+                Ui.SetField(screen, "workarea", Rectangle.FromLTRB(screenArea.Left, screenArea.Top + 30, screenArea.Right, screenArea.Bottom));
                 buttons[1].PerformClick();
-                Assert.Equal(Screen.GetWorkingArea(page).Size, page.Size);
+                Assert.Equal(Screen.GetWorkingArea(page), page.Bounds);
                 Assert.Equal(page.Width, buttons[2].Right);
                 // A left double-click in the title strip restores, as the window gets it: a
                 // button-down of a double-click, then a button-up. A mouse-down starts a drag.
@@ -51,6 +55,7 @@ namespace TelsaRia.Tests
                 Ui.Call(page, "WndProc", Message.Create(page.Handle, 0x203, (IntPtr)1, point));
                 Ui.Call(page, "WndProc", Message.Create(page.Handle, 0x202, IntPtr.Zero, point));
                 Assert.Equal(firstSize, page.Size);
+                Ui.SetField(screen, "workarea", screenArea);
                 Ui.Call(page, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 10, 0));
 
                 buttons[2].PerformClick();
