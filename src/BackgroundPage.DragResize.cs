@@ -1,10 +1,6 @@
 using System;
 using System.Drawing;
-using System.Security.Cryptography;
 using System.Windows.Forms;
-
-using System.Drawing.Imaging;
-using System.Drawing.Drawing2D;
 
 namespace TelsaRia
 {
@@ -22,13 +18,13 @@ namespace TelsaRia
 
             this.MouseDown += FrmBg_MouseDown;
             this.MouseDoubleClick += FrmBg_MouseDoubleClick;
-            this.Resize += FrmFuelChartReport_Resize;
+            this.Resize += BackgroundPage_Resize;
 
             // The first shown bounds become the target for the first restore.
             normalPoint = this.Location;
             normalSize = this.Size;
 
-            ChangeMaxMinButtomLocation();
+            ChangeMaxMinButtonLocation();
         }
 
         protected override void WndProc(ref Message m)

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using System.Security.Cryptography;
 using System.Windows.Forms;
 
 namespace TelsaRia
@@ -76,7 +75,6 @@ namespace TelsaRia
             InitCustomWindowsControl();
             this.StartPosition = FormStartPosition.CenterScreen;
             this.DoubleBuffered = true;
-            this.SetStyle(ControlStyles.ResizeRedraw, true);
         }
 
         /// <summary>
@@ -113,7 +111,6 @@ namespace TelsaRia
             using (Font font = new Font("Arial", 9, FontStyle.Bold))
             using (SolidBrush brush = new SolidBrush(Color.FromArgb(204, 204, 204)))
             {
-                g.DrawString("", font, brush, 25, 4);
                 g.DrawString(this.Text, font, brush, 30, 7);
             }
             base.OnPaint(e);
@@ -139,7 +136,7 @@ namespace TelsaRia
                 BtnMinimizeMaximizeClose[i] = new ComponentButton();
                 BtnMinimizeMaximizeClose[i].Tag = i;
                 BtnMinimizeMaximizeClose[i].Text = i.ToString();
-                BtnMinimizeMaximizeClose[i].Click += FrmFuelChartReport_Click;
+                BtnMinimizeMaximizeClose[i].Click += BtnMinimizeMaximizeClose_Click;
             }
 
             BtnMinimizeMaximizeClose[0].SetBmp(Properties.Resources.Minimize,
@@ -165,25 +162,25 @@ namespace TelsaRia
         /// <summary>
         /// This is skipped while minimized, so the buttons keep their last positions.
         /// </summary>
-        private void FrmFuelChartReport_Resize(object sender, EventArgs e)
+        private void BackgroundPage_Resize(object sender, EventArgs e)
         {
             if (this.WindowState == FormWindowState.Minimized)
                 return;
-            ChangeMaxMinButtomLocation();
+            ChangeMaxMinButtonLocation();
         }
 
         /// <summary>
         /// The buttons sit right-aligned, 2 pixels from the top. With a width of 800 and three
         /// 30-pixel buttons, they land at x 710, 740 and 770.
         /// </summary>
-        private void ChangeMaxMinButtomLocation()
+        private void ChangeMaxMinButtonLocation()
         {
             this.BtnMinimizeMaximizeClose[0].Location = new Point(this.Width - (this.BtnMinimizeMaximizeClose[0].Width + this.BtnMinimizeMaximizeClose[1].Width + this.BtnMinimizeMaximizeClose[2].Width), 2);
             this.BtnMinimizeMaximizeClose[1].Location = new Point(this.BtnMinimizeMaximizeClose[0].Right, 2);
             this.BtnMinimizeMaximizeClose[2].Location = new Point(this.BtnMinimizeMaximizeClose[1].Right, 2);
         }
 
-        private void FrmFuelChartReport_Click(object sender, EventArgs e)
+        private void BtnMinimizeMaximizeClose_Click(object sender, EventArgs e)
         {
             ComponentButton cb = (ComponentButton)sender;
             if (cb == null)
