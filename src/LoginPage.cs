@@ -11,14 +11,14 @@ namespace TelsaRia
 {
     public class LoginPage : BackgroundPage
     {
-        Thread threadReceiveMessageToSerailPort;
+        Thread threadReceiveMessageToSerialPort;
         SerialPortProtocol serialPortProtocol = new SerialPortProtocol(false,80);
         Setup setup;
         public LoginPage()
         {
             InitializeComponent();
         }
-        private void FrmInstallMain_Load(object sender, EventArgs e)
+        private void LoginPage_Load(object sender, EventArgs e)
         {
             serialPortProtocol.isDebug = false;
             serialPortProtocol.OnErrorSerialPort += SerialPortProtocol_OnErrorSerialPort;
@@ -39,13 +39,13 @@ namespace TelsaRia
                 if (openForm.Name != this.Name) openForm.Close();
             }
             setup = new Setup();
-            IsThreadRuning = true;
-            InitiSerialPort();
+            IsThreadRunning = true;
+            InitSerialPort();
             BtnMinimizeMaximizeClose[1].Enabled = false;  
             // With no serial ports there is nothing to connect to.
             if (comBoxComPort.Items.Count < 1) btnOpen.Enabled = false;
-            threadReceiveMessageToSerailPort = new Thread(ReceiveMessageToSerailPort);
-            threadReceiveMessageToSerailPort.Start();
+            threadReceiveMessageToSerialPort = new Thread(ReceiveMessageToSerialPort);
+            threadReceiveMessageToSerialPort.Start();
             // The port may already be open when Start runs again.
             if (serialPortProtocol.IsOpen) btnOpen.Text = "Disconnection"; else btnOpen.Text = "Connection";
             btnBootLoader.Enabled = true;
@@ -93,12 +93,12 @@ namespace TelsaRia
         }
         /// <summary>
         /// Background poll loop. It does work only while the port is open and the status is Login,
-        /// sleeps 5 ms between passes, and ends once IsThreadRuning is false.
+        /// sleeps 5 ms between passes, and ends once IsThreadRunning is false.
         /// </summary>
-        void ReceiveMessageToSerailPort()
+        void ReceiveMessageToSerialPort()
         {
-            TelsaRia.Class.TalveRa.FuelLevelSensor.PortableConfigurator.CurrentMode currentMode = TelsaRia.Class.TalveRa.FuelLevelSensor.PortableConfigurator.CurrentMode.RS232;
-            while (IsThreadRuning)
+            PortableConfigurator.CurrentMode currentMode = PortableConfigurator.CurrentMode.RS232;
+            while (IsThreadRunning)
             {
                 try
                 {
@@ -206,7 +206,7 @@ namespace TelsaRia
                                 }
                                 break;
                             case Setup.Status.LoginSuccessfully:
-                                IsThreadRuning = false;              
+                                IsThreadRunning = false;              
                                 break;
                         }
                     }
@@ -215,7 +215,7 @@ namespace TelsaRia
                 Thread.Sleep(5);
             }
         }
-        private bool change_model(ref TelsaRia.Class.TalveRa.FuelLevelSensor.PortableConfigurator.CurrentMode currentMode)
+        private bool change_model(ref PortableConfigurator.CurrentMode currentMode)
         {         
             if (serialPortProtocol.auto_change_model)
             {
@@ -239,7 +239,7 @@ namespace TelsaRia
             Properties.Settings.Default.BaudRate = serialPortProtocol.BaudRate;
             Properties.Settings.Default.Save();
         }
-        private void InitiSerialPort()
+        private void InitSerialPort()
         {
             try
             {
@@ -351,16 +351,15 @@ namespace TelsaRia
         {
             IsOnResize = true;
             this.Visible = false;
-            IsOnResize = true; 
             // The worker ends after its current pass once this flag is cleared.
-            IsThreadRuning = false;
+            IsThreadRunning = false;
         }
 
         private void LoginPage_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The loop is stopped before the port is closed, so the worker does not start another
             // read on it.
-            IsThreadRuning = false;
+            IsThreadRunning = false;
             if (serialPortProtocol.IsOpen) serialPortProtocol.Close();
         }
         private void InitializeComponent()
@@ -543,7 +542,7 @@ namespace TelsaRia
             this.Name = "LoginPage";
             this.Text = "Fuel Level Sensor Configurator V1_5.6";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LoginPage_FormClosing);
-            this.Load += new System.EventHandler(this.FrmInstallMain_Load);
+            this.Load += new System.EventHandler(this.LoginPage_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pictureLogo)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).EndInit();
             this.ResumeLayout(false);
@@ -560,7 +559,7 @@ namespace TelsaRia
         private Label labBaudRate;
         private Button btnOpen;
 
-        private bool IsThreadRuning = true;
+        private bool IsThreadRunning = true;
         private PictureBox pictureBox2;
         private PictureBox pictureLogo;
 
