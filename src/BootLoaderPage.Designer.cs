@@ -33,7 +33,7 @@ namespace TelsaRia
             this.ckBoxP1Cmd = new System.Windows.Forms.CheckBox();
             this.ckBox55 = new System.Windows.Forms.CheckBox();
             this.radioButtonFuelLevelSensor = new System.Windows.Forms.RadioButton();
-            this.radioButtonFortableConfigurator = new System.Windows.Forms.RadioButton();
+            this.radioButtonPortableConfigurator = new System.Windows.Forms.RadioButton();
             this.progressBar = new TelsaRia.BasicProgressBar();
             this.txBoxWarning = new System.Windows.Forms.TextBox();
             this.txBoxFirmwareFilePath = new System.Windows.Forms.TextBox();
@@ -64,7 +64,7 @@ namespace TelsaRia
             this.groupBoxBootLoaderProgram.Controls.Add(this.ckBoxP1Cmd);
             this.groupBoxBootLoaderProgram.Controls.Add(this.ckBox55);
             this.groupBoxBootLoaderProgram.Controls.Add(this.radioButtonFuelLevelSensor);
-            this.groupBoxBootLoaderProgram.Controls.Add(this.radioButtonFortableConfigurator);
+            this.groupBoxBootLoaderProgram.Controls.Add(this.radioButtonPortableConfigurator);
             this.groupBoxBootLoaderProgram.Controls.Add(this.progressBar);
             this.groupBoxBootLoaderProgram.Controls.Add(this.txBoxWarning);
             this.groupBoxBootLoaderProgram.Controls.Add(this.txBoxFirmwareFilePath);
@@ -120,16 +120,16 @@ namespace TelsaRia
             this.radioButtonFuelLevelSensor.Text = "Fuel Level Sensor";
             this.radioButtonFuelLevelSensor.UseVisualStyleBackColor = true;
             // 
-            // radioButtonFortableConfigurator
+            // radioButtonPortableConfigurator
             // 
-            this.radioButtonFortableConfigurator.AutoSize = true;
-            this.radioButtonFortableConfigurator.Location = new System.Drawing.Point(355, 168);
-            this.radioButtonFortableConfigurator.Margin = new System.Windows.Forms.Padding(4);
-            this.radioButtonFortableConfigurator.Name = "radioButtonFortableConfigurator";
-            this.radioButtonFortableConfigurator.Size = new System.Drawing.Size(196, 19);
-            this.radioButtonFortableConfigurator.TabIndex = 3;
-            this.radioButtonFortableConfigurator.Text = "Portable Configurator";
-            this.radioButtonFortableConfigurator.UseVisualStyleBackColor = true;
+            this.radioButtonPortableConfigurator.AutoSize = true;
+            this.radioButtonPortableConfigurator.Location = new System.Drawing.Point(355, 168);
+            this.radioButtonPortableConfigurator.Margin = new System.Windows.Forms.Padding(4);
+            this.radioButtonPortableConfigurator.Name = "radioButtonPortableConfigurator";
+            this.radioButtonPortableConfigurator.Size = new System.Drawing.Size(196, 19);
+            this.radioButtonPortableConfigurator.TabIndex = 3;
+            this.radioButtonPortableConfigurator.Text = "Portable Configurator";
+            this.radioButtonPortableConfigurator.UseVisualStyleBackColor = true;
             // 
             // progressBar
             // 
@@ -290,7 +290,7 @@ namespace TelsaRia
         private System.Windows.Forms.TextBox txBoxWarning;
         private BasicProgressBar progressBar;
         private System.Windows.Forms.RadioButton radioButtonFuelLevelSensor;
-        private System.Windows.Forms.RadioButton radioButtonFortableConfigurator;
+        private System.Windows.Forms.RadioButton radioButtonPortableConfigurator;
         private System.Windows.Forms.CheckBox ckBox55;
         private System.Windows.Forms.CheckBox ckBoxP1Cmd;
     }

@@ -13,35 +13,35 @@ namespace TelsaRia
     {
         #region 声明类变量
         // 线程：从串口接收消息数据
-        private Thread threadReceiveMessageToSerailPort = null;
+        private Thread threadReceiveMessageToSerialPort = null;
         //USB桥串口协议字节流读写操作对象 
-        Class.TalveRa.FuelLevelSensor.SerialPortProtocol serialPortProtocol = new Class.TalveRa.FuelLevelSensor.SerialPortProtocol(false, 150);
+        SerialPortProtocol serialPortProtocol = new SerialPortProtocol(false, 150);
         //固件升级引导过程
-        Class.TalveRa.FuelLevelSensor.BootLoader bootLoader = new Class.TalveRa.FuelLevelSensor.BootLoader();
+        BootLoader bootLoader = new BootLoader();
         //线程控制
-        private bool IsThreadRuning = true;
+        private bool IsThreadRunning = true;
 
         #endregion
 
 
         public BootLoaderPage(bool isDebug)
         {
-            // Must be set before Initi, which reads isDebug to choose which controls are shown.
+            // Must be set before Init, which reads isDebug to choose which controls are shown.
             this.serialPortProtocol.isDebug = isDebug;
             InitializeComponent();
-            // Initi starts the worker thread, which reads controls, so it must come after
+            // Init starts the worker thread, which reads controls, so it must come after
             // InitializeComponent.
-            Initi();
+            Init();
         }
 
         /// <summary>
         /// 线程：从串口接收消息数据
         /// </summary>
-        private void ReceiveMessageToSerailPort()
+        private void ReceiveMessageToSerialPort()
         {
             int delayCount = 0;
 
-            while (IsThreadRuning)
+            while (IsThreadRunning)
             {
                 switch (bootLoader.WriteStatus)
                 {
@@ -71,7 +71,7 @@ namespace TelsaRia
                                         serialPortProtocol.FuelLevelSensorReset();
                                     }
                                 }
-                                if (this.radioButtonFortableConfigurator.Checked)
+                                if (this.radioButtonPortableConfigurator.Checked)
                                 {
                                     if (this.ckBoxP1Cmd.Checked)
                                     {
@@ -148,7 +148,7 @@ namespace TelsaRia
                                     }
                
                                 }
-                                if (this.radioButtonFortableConfigurator.Checked)
+                                if (this.radioButtonPortableConfigurator.Checked)
                                 {
                                     SerialPortProtocol.ReceiveMessageData receiveMessageData = serialPortProtocol.BootLoaderHandshakeA9();
                                     //收到( ‘A9’+‘02’+ 4bytes(sensor
@@ -221,14 +221,14 @@ namespace TelsaRia
                                         {
                                             if (bootLoader.IsFirst)
                                             {
-                                                InvokeGui(new Action(() =>
+                                                InvokeGui(() =>
                                                 {
                                                     progressBar.Minimum = 0;
                                                     progressBar.Maximum = 100;
                                                     progressBar.Value = 0;
 
                                                     this.btnProgram.Enabled = false;
-                                                }));
+                                                });
                                             }
                                             // Resends the same block until the reply is a success
                                             // (ResendTimes set to 0) or the tries run out. Setting
@@ -247,7 +247,7 @@ namespace TelsaRia
                                                     case 0x11:
                                                     {//写入成功 發送下條
                                                             bootLoader.ResendTimes = 0;
-                                                            InvokeGui(new Action(() =>
+                                                            InvokeGui(() =>
                                                             {
                                                                 // The lambda runs later on the UI thread and reads
                                                                 // CurrentIndex at that time, not when it was posted.
@@ -260,7 +260,7 @@ namespace TelsaRia
                                                                 {
                                                                     progressBar.ForeColor = System.Drawing.Color.LightGreen;
                                                                 }
-                                                            }));
+                                                            });
                                                     }
                                                         break;
 
@@ -278,7 +278,7 @@ namespace TelsaRia
                                                         if ((bootLoader.ResendTimes--) <= 1)
                                                         {//当次数到
                                                             bootLoader.WriteStatus = BootLoader.Status.Stop;
-                                                            InvokeGui(new Action(() =>
+                                                            InvokeGui(() =>
                                                             {
                                                                 this.comBoxBaudRate.Enabled = true;
                                                                 this.comBoxComPort.Enabled = true;
@@ -287,7 +287,7 @@ namespace TelsaRia
                                                                 progressBar.ForeColor = System.Drawing.Color.Red;
                                                                 this.btnProgram.Text = "Program";
                                                                 MessageBox.Show("Firmware upgrade file error!", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                                                            }));
+                                                            });
                                                         }
                                                     }
                                                         break;
@@ -303,7 +303,7 @@ namespace TelsaRia
                                             // There is no case for Successfully, so from here the
                                             // loop only sleeps until Program sets Restart again.
                                             bootLoader.WriteStatus = BootLoader.Status.Successfully;
-                                            InvokeGui(new Action(() =>
+                                            InvokeGui(() =>
                                             {
                                                 this.btnProgram.Text = "Program";
                                                 serialPortProtocol.Close();
@@ -312,7 +312,7 @@ namespace TelsaRia
                                                 this.comBoxComPort.Enabled = true;
                                                 this.btnBrowserFile.Enabled = true;
                                                 MessageBox.Show("Firmware upgrade successful");
-                                            }));
+                                            });
                                         }
                                     }
                                 }
@@ -336,7 +336,7 @@ namespace TelsaRia
             // BeginInvoke only queues the action on the UI thread and returns. The worker never
             // waits for a message box, and the state it set is already in force before the UI code
             // runs.
-            this.BeginInvoke((Delegate)action);
+            this.BeginInvoke(action);
         }
         
 
@@ -367,18 +367,18 @@ namespace TelsaRia
             BrowserFile();
         }
 
-        private void Initi()
+        private void Init()
         {
             int index = 0;
             this.comBoxComPort.DropDownStyle = ComboBoxStyle.DropDownList;
             this.progressBar.ForeColor = System.Drawing.Color.LightGreen;
             this.progressBar.Value = 0;
-            foreach (string a in SerialPort.GetPortNames())
+            foreach (string port in SerialPort.GetPortNames())
             {
-                this.comBoxComPort.Items.Add(a);
+                this.comBoxComPort.Items.Add(port);
                 // index moves with each added port, so it matches the item position. This restores
                 // the last saved port if it is still present.
-                if (Properties.Settings.Default.COM == a)
+                if (Properties.Settings.Default.COM == port)
                     this.comBoxComPort.SelectedIndex = index;
                 index++;
             }
@@ -390,22 +390,22 @@ namespace TelsaRia
             this.comBoxBaudRate.SelectedIndex = 2;
 
             // A new Thread is a foreground thread by default, so it keeps the process alive until
-            // IsThreadRuning is cleared on close.
-            threadReceiveMessageToSerailPort = new Thread(ReceiveMessageToSerailPort); // 线程：从串口接收消息数据
-            threadReceiveMessageToSerailPort.Start();
+            // IsThreadRunning is cleared on close.
+            threadReceiveMessageToSerialPort = new Thread(ReceiveMessageToSerialPort); // 线程：从串口接收消息数据
+            threadReceiveMessageToSerialPort.Start();
 
             // Outside debug, the device choice and the two options are hidden. The defaults then
             // apply: the sensor is selected in the designer and both check boxes are unchecked,
             // which means a plain reset and the A7 handshake.
             if(serialPortProtocol.isDebug)
             {
-                this.radioButtonFortableConfigurator.Visible = true;
+                this.radioButtonPortableConfigurator.Visible = true;
                 this.ckBoxP1Cmd.Visible = true;
                 this.ckBox55.Visible = true;
             }
             else
             {
-                this.radioButtonFortableConfigurator.Visible = false;
+                this.radioButtonPortableConfigurator.Visible = false;
                 this.ckBoxP1Cmd.Visible = false;
                 this.ckBox55.Visible = false;
             }
@@ -416,7 +416,7 @@ namespace TelsaRia
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Hex files (*.enc)|*.enc|All files (*.*)|*.*";
             openFileDialog.RestoreDirectory = true;
-            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 this.txBoxFirmwareFilePath.Text = openFileDialog.FileName;
                 // A fresh instance is made so no index or state from an earlier file is carried
@@ -439,11 +439,11 @@ namespace TelsaRia
             {
                 // The worker checks this flag once per pass and exits after the current state
                 // finishes.
-                this.IsThreadRuning = false;
+                this.IsThreadRunning = false;
                 // 关闭串口通讯
                 serialPortProtocol.Close();
 
-                foreach (Form item in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
+                foreach (Form item in Application.OpenForms.Cast<Form>().ToList())
                 {
                     if (item.Name != this.Name)
                     {
@@ -459,7 +459,7 @@ namespace TelsaRia
                 Properties.Settings.Default.Save();
                 if (LoginPageIsOpen)
                 {
-                    foreach (Form item in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Form item in Application.OpenForms.Cast<Form>().ToList())
                     {
                         if (item.Name == "LoginPage")
                         {
@@ -526,19 +526,19 @@ namespace TelsaRia
                                 {
                                     case "00":
                                     case "01":
-                                        SerialPortProtocol.ReceiveMessageData firmwaReceiveMessageData = serialPortProtocol.FirmwareVersion();
+                                        SerialPortProtocol.ReceiveMessageData firmwareReceiveMessageData = serialPortProtocol.FirmwareVersion();
                                         SerialPortProtocol.ReceiveMessageData portableConReceiveMessageData = serialPortProtocol.PortableConfiguratorVersion();
 
-                                        if (firmwaReceiveMessageData.Value.Length > 4)
+                                        if (firmwareReceiveMessageData.Value.Length > 4)
                                         {
                                             // The leading 3 bytes and the last byte are left out.
                                             // For example, a 10-byte reply gives bytes 3–8 as a
                                             // 6-character ASCII string.
-                                            byte[] data = new byte[firmwaReceiveMessageData.Value.Length - 4];
-                                            Buffer.BlockCopy(firmwaReceiveMessageData.Value, 3, data, 0, data.Length);
-                                            string temp = System.Text.Encoding.ASCII.GetString(data);
+                                            byte[] data = new byte[firmwareReceiveMessageData.Value.Length - 4];
+                                            Buffer.BlockCopy(firmwareReceiveMessageData.Value, 3, data, 0, data.Length);
+                                            string version = System.Text.Encoding.ASCII.GetString(data);
                                             // C051 check
-                                            if (temp.IndexOf("C051") >= 0)
+                                            if (version.IndexOf("C051") >= 0)
                                             {
                                                 if (fileName.IndexOf("051") == -1)
                                                 {
@@ -549,7 +549,7 @@ namespace TelsaRia
                                             }
 
                                             // 030 check
-                                            if (temp.IndexOf("030") >= 0)
+                                            if (version.IndexOf("030") >= 0)
                                             {
                                                 if (fileName.IndexOf("030") == -1)
                                                 {
@@ -579,7 +579,7 @@ namespace TelsaRia
                         }
 
                         // -------------new sensor changes--------
-                        if (this.radioButtonFortableConfigurator.Checked == true)
+                        if (this.radioButtonPortableConfigurator.Checked == true)
                         {
                             // portable configurator check
                             if (fileName.IndexOf("Configurator") == -1)
